@@ -16,16 +16,16 @@ namespace UtilityApplication {
         public const int logoHeightMax = 10000;
 
         /// <summary>
-        /// Reads %APPDATA%; if it is unset the paths below start with a bare backslash.
+        /// Reads %APPDATA%; if it is unset the paths below start with a bare directory separator.
         /// </summary>
         private static string dataPath = Environment.GetEnvironmentVariable("appdata");
         /// <summary>
-        /// Folder paths end in a backslash because callers append file names by plain
-        /// concatenation.
+        /// Folder paths end in a directory separator (a backslash on Windows) because callers
+        /// append file names by plain concatenation.
         /// </summary>
-        public static string logoFilePath = dataPath + @"\QualeNix\CEIP-63GUSL000\Logo\";
-        public static string zipFilePath = dataPath + @"\QualeNix\CEIP-63GUSL000\";
-        public static string tempFilePath = dataPath + @"\QualeNix\CEIP-63GUSL000\temp\";
+        public static string logoFilePath = dataPath + @"\QualeNix\CEIP-63GUSL000\Logo\".Replace('\\', System.IO.Path.DirectorySeparatorChar);
+        public static string zipFilePath = dataPath + @"\QualeNix\CEIP-63GUSL000\".Replace('\\', System.IO.Path.DirectorySeparatorChar);
+        public static string tempFilePath = dataPath + @"\QualeNix\CEIP-63GUSL000\temp\".Replace('\\', System.IO.Path.DirectorySeparatorChar);
 
         /// <summary>
         /// Ini
