@@ -77,9 +77,9 @@ namespace Tests
 
         /// <summary>
         /// Runs the action and answers the modal dialogs it opens: each message box is recorded
-        /// and answered OK, each file dialog gets the next of the files. Returns the messages.
+        /// and answered with reply, each file dialog gets the next of the files. Returns the messages.
         /// </summary>
-        public static List<string> Answer(Action action, params string[] files)
+        public static List<string> Answer(Action action, DialogResult reply, params string[] files)
         {
             var said = new List<string>();
             var answered = new HashSet<Form>();
@@ -98,7 +98,7 @@ namespace Tests
                     else
                     {
                         said.Add((string)Field(form, "msgbox_text"));
-                        form.DialogResult = DialogResult.OK;
+                        form.DialogResult = reply;
                     }
                 }
             };

@@ -41,7 +41,7 @@ namespace Tests
 
         System.Collections.Generic.List<string> Click(string button, params string[] files)
         {
-            return Ui.Answer(() => Ui.Click(ui, button), files);
+            return Ui.Answer(() => Ui.Click(ui, button), DialogResult.OK, files);
         }
 
         static void Main(string command)
@@ -121,6 +121,8 @@ namespace Tests
         {
             Start();
             Click(register, Bmp(576, 200, PixelFormat.Format1bppIndexed));
+            Assert.Equal(new[] { Resource.msgDeleteLogo }, Ui.Answer(() => Ui.Click(ui, delete), DialogResult.Cancel));
+            Assert.True(File.Exists(Constants.logoFilePath + file));
             Assert.Equal(new[] { Resource.msgDeleteLogo }, Click(delete));
             Assert.False(File.Exists(Constants.logoFilePath + file));
             Assert.Null(RegValue(entry));
@@ -254,7 +256,7 @@ namespace Tests
             Assert.Equal("1B 40", Find<TextBox>("textBoxStartDoc").Text);
 
             File.WriteAllLines(spooled, ini.Take(2));
-            var said = Ui.Answer(() => Main("/install"));
+            var said = Ui.Answer(() => Main("/install"), DialogResult.OK);
             Assert.StartsWith("InstallButton.cs -> Failed to set the option.\n", said.Single());
         }
 
