@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
@@ -137,7 +138,7 @@ namespace Tests
                 string.Format("\"{0}\" \"{1}\" \"{2}\"", Path.Combine(Env.Root, "stubs/printer-web/deviceinfo.py"), maker, model));
             try
             {
-                Thread.Sleep(1000);
+                Assert.True(web == null || Ui.WaitFor(() => Answers(80)));
                 Ui.Click(form, "btnTest");
                 Assert.True(Ui.WaitFor(() => status.Text != ""));
                 return status.Text;
@@ -146,6 +147,19 @@ namespace Tests
             {
                 web?.Kill();
                 web?.WaitForExit();
+            }
+        }
+
+        static bool Answers(int port)
+        {
+            try
+            {
+                new TcpClient("127.0.0.1", port).Close();
+                return true;
+            }
+            catch (SocketException)
+            {
+                return false;
             }
         }
 
