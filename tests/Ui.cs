@@ -93,7 +93,9 @@ namespace Tests
                     if (owner != null)
                     {
                         Field<Control>(owner, typeof(FileDialog), "fileNameComboBox").Text = next.Dequeue();
-                        Field<Button>(owner, typeof(FileDialog), "openSaveButton").PerformClick();
+                        // Clicked after this tick returns, so a question the dialog asks is answered too.
+                        var open = Field<Button>(owner, typeof(FileDialog), "openSaveButton");
+                        form.BeginInvoke((Action)open.PerformClick);
                     }
                     else
                     {

@@ -168,6 +168,14 @@ namespace Tests
             Assert.Equal(new[] { Resource.msgImport }, Click("ImportButton", file));
             Assert.True(File.Exists(Constants.logoFilePath + Constants.logoFileName));
             Assert.True(File.Exists(Constants.logoFilePath + Constants.logoBottomFileName));
+
+            // With no printer, export stops at its error: the file at the chosen name stays as it was.
+            Environment.SetEnvironmentVariable("UTILITY_PRINTER", null);
+            Start();
+            File.WriteAllText(file, "earlier");
+            // The first message is the file dialog's own question whether to replace the file.
+            Assert.Equal(new[] { Resource.msgExportErr }, Click("ExportButton", file).Skip(1));
+            Assert.Equal("earlier", File.ReadAllText(file));
         }
 
         [Fact]

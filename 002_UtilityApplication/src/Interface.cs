@@ -434,6 +434,7 @@ namespace UtilityApplication
                 if (!ExportFile(Constants.tempFilePath + "Setting.ini", strPrinterName))
                 {
                     MessageBox.Show(Resource.msgExportErr);
+                    return;
                 }
 
                 // ZipArchiveMode.Update would open an existing archive and add a second entry
