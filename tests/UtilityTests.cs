@@ -103,8 +103,10 @@ namespace Tests
         public void RegistersOnlyA1BitLogoWithinTheLimits(string button, string file, string entry)
         {
             Start();
+            var corrupt = Path.Combine(Env.Dir, "corrupt.bmp");
+            File.WriteAllText(corrupt, "not a bitmap");
             foreach (var bad in new[] { Bmp(577, 200, PixelFormat.Format1bppIndexed), Bmp(576, 10001, PixelFormat.Format1bppIndexed),
-                Bmp(576, 200, PixelFormat.Format24bppRgb) })
+                Bmp(576, 200, PixelFormat.Format24bppRgb), corrupt })
             {
                 Assert.Equal(new[] { Resource.msgLogoError }, Click(button, bad));
                 Assert.False(File.Exists(Constants.logoFilePath + file));
@@ -250,9 +252,10 @@ namespace Tests
             string[] ini = { "[Setting]", Constants.logoFilePath + Constants.logoFileName, Constants.logoFilePath + Constants.logoBottomFileName,
                 "StartDocCmd=1B 40", "LogoWidthMax=576", "Density=3" };
 
-            // Changed commands keep the backup, unchanged ones drop it.
+            // Changed commands keep the backup, over one left by an earlier install; unchanged ones drop it.
+            File.WriteAllText(backup, "earlier");
             File.WriteAllLines(spooled, ini);
-            Main("/install");
+            Assert.Empty(Ui.Answer(() => Main("/install"), DialogResult.OK));
             Assert.Equal("backup", File.ReadAllText(backup));
             Assert.False(File.Exists(spooled));
             Assert.Equal("3", RegValue("Density"));

@@ -26,8 +26,7 @@ namespace ObnoVex
             {
                 var ser = new DataContractJsonSerializer(typeof(DeviceInfo));
 
-                // The ASCII encoding turns non-ASCII characters into '?' before parsing.
-                using (var ms = new MemoryStream(Encoding.ASCII.GetBytes(json)))
+                using (var ms = new MemoryStream(Encoding.UTF8.GetBytes(json)))
                 {
                     var info = (DeviceInfo)ser.ReadObject(ms);
                     return info;

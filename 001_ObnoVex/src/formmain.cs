@@ -20,6 +20,11 @@ namespace ObnoVex
         /// </summary>
         private FormSetting setting = FormSetting.Load();
 
+        /// <summary>
+        /// True while btmTest_Click waits for the printer, so OnUpdateUI leaves Test disabled.
+        /// </summary>
+        private bool testing = false;
+
         //--------------------------------------------------
         // FormMain
         //--------------------------------------------------
@@ -87,6 +92,7 @@ namespace ObnoVex
             {
                 // Disabled while the test runs so repeated clicks cannot overlap. Both the success
                 // path and the catch re-enable it.
+                testing = true;
                 btnTest.Enabled = false;
 
                 var ipAdd = textIPAddress.Text;
@@ -121,11 +127,13 @@ namespace ObnoVex
                     throw new Exception(Resources.msgUnknownDevice);
                 }
                 labelPingStatus.Text = Resources.msgPingTestSucceeded;
+                testing = false;
                 btnTest.Enabled = true;
             }
             catch (Exception ex)
             {
                 labelPingStatus.Text = ex.Message;
+                testing = false;
                 btnTest.Enabled = true;
             }
         }
@@ -333,9 +341,9 @@ namespace ObnoVex
                 textIPAddress.Enabled = true;
                 btnTest.Enabled = true;
                 labelPingStatus.Enabled = true;
-                // Test is usable only for a syntactically valid address. This overrides the enable
-                // just above.
-                if (Util.isValidIpAddress(textIPAddress.Text))
+                // Test is usable only for a syntactically valid address and while no test runs.
+                // This overrides the enable just above.
+                if (Util.isValidIpAddress(textIPAddress.Text) && !testing)
                 {
                     btnTest.Enabled = true;
                 }
@@ -446,7 +454,14 @@ namespace ObnoVex
                 exeStr = Environment.GetEnvironmentVariable("ProgramFiles");
             }
             exeStr = exeStr + @"\Canon Electronics\OPOS\UtilityApplication.exe";
-            Process.Start(exeStr);
+            try
+            {
+                Process.Start(exeStr);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
         }
     }
 }

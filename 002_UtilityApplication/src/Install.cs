@@ -38,15 +38,12 @@ namespace UtilityApplication {
                         // 差分があれば上書き、なければバックアップファイル削除、関数終了
                         bool notEquals = regUtil.equalRegIni();
                         if (notEquals) {
-                            // This checks and deletes a relative name, so it resolves against the
-                            // working directory rather than zipFilePath.
-                            if (File.Exists(Constants.defaultZipFileName) == true) {
-                                File.Delete(Constants.defaultZipFileName);
+                            if (File.Exists(Constants.zipFilePath + Constants.defaultZipFileName) == true) {
+                                File.Delete(Constants.zipFilePath + Constants.defaultZipFileName);
                             }
 
-                            // File.Copy without overwrite throws if a backup already exists at the
-                            // target.
-                            File.Copy(Constants.tempFilePath + "bkup.zip", Constants.zipFilePath + "bkup.zip");
+                            // A backup left by an earlier install is overwritten.
+                            File.Copy(Constants.tempFilePath + "bkup.zip", Constants.zipFilePath + "bkup.zip", true);
                         } else {
                             // 差分がなかったらバックアップファイルを削除
                             File.Delete(Constants.zipFilePath + "bkup.zip");

@@ -191,7 +191,16 @@ namespace UtilityApplication
         {
             bool result = false;
 
-            Bitmap bitmap = (Bitmap)Image.FromFile(logoFileName, true);
+            Bitmap bitmap;
+            try
+            {
+                bitmap = (Bitmap)Image.FromFile(logoFileName, true);
+            }
+            catch (Exception)
+            {
+                // A file that cannot be read as a bitmap is not a logo.
+                return false;
+            }
 
             // Only 1-bit indexed bitmaps are accepted, at most 576 pixels wide and 10000 pixels
             // high. For example, 576x200 at 1bpp passes, while 600x200 at 1bpp, or 576x200 at
