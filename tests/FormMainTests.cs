@@ -17,7 +17,7 @@ namespace Tests
     {
         const string Printers = @"SYSTEM\CurrentControlSet\Control\Print\Printers";
         const string Saved = @"SOFTWARE\ObnoVex";
-        static readonly string Source = File.ReadAllText(Path.Combine(Env.Root, "001_ObnoVex/src/formmain.cs"));
+        static readonly string Source = File.ReadAllText(Path.Combine(Env.Root, "ObnoVex/src/formmain.cs"));
         FormMain form;
 
         public FormMainTests()
