@@ -19,7 +19,7 @@ if [ "$1" = config ]; then
     path=$(sed -n 's/.*exeStr + @"\\\(.*\)\\UtilityApplication\.exe".*/\1/p' ObnoVex/src/formmain.cs | tr '\\' /)
     mkdir -p "$run/programs/$(dirname "$path")"
     ln -sfn "$util" "$run/programs/$path"
-    # The printer's web page stand-in, answering as the maker and model btmTest_Click accepts.
+    # The printer's web page stand-in, answering as the maker and model btnTest_Click accepts.
     maker=$(sed -n 's/.*info\.mfg != "\(.*\)".*/\1/p' ObnoVex/src/formmain.cs)
     model=$(sed -n 's/.*"(\([^|]*\)|.*/\1/p' ObnoVex/src/formmain.cs)
     python3 stubs/printer-web/deviceinfo.py "$maker" "$model" 2>/dev/null &

@@ -119,7 +119,7 @@ namespace Tests
             address.Text = "127.0.0.1";
             Assert.True(test.Enabled);
 
-            // The maker and model that btmTest_Click accepts, as formmain.cs names them.
+            // The maker and model that btnTest_Click accepts, as formmain.cs names them.
             var maker = Regex.Match(Source, "info.mfg != \"(.*?)\"").Groups[1].Value;
             var model = Regex.Match(Source, "\"\\((.*?)\\|").Groups[1].Value;
             Assert.Equal(Resources.msgPingTestSucceeded, Test(maker, model + " printer"));

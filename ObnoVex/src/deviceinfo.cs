@@ -28,8 +28,7 @@ namespace ObnoVex
 
                 using (var ms = new MemoryStream(Encoding.UTF8.GetBytes(json)))
                 {
-                    var info = (DeviceInfo)ser.ReadObject(ms);
-                    return info;
+                    return (DeviceInfo)ser.ReadObject(ms);
                 }
             }
             catch (System.Exception)

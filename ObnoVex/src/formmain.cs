@@ -21,7 +21,7 @@ namespace ObnoVex
         private FormSetting setting = FormSetting.Load();
 
         /// <summary>
-        /// True while btmTest_Click waits for the printer, so OnUpdateUI leaves Test disabled.
+        /// True while btnTest_Click waits for the printer, so OnUpdateUI leaves Test disabled.
         /// </summary>
         private bool testing = false;
 
@@ -71,20 +71,19 @@ namespace ObnoVex
         /// Returns the body whatever the HTTP status. A non-JSON error page then fails in
         /// JsonToDeviceInfo and reports as an unknown device. Network failures throw to the caller.
         /// </summary>
-        private async static Task<string> tsk(string uri)
+        private async static Task<string> GetBodyAsync(string uri)
         {
             using (var client = new HttpClient())
             {
                 var response = await client.GetAsync(uri);
-                var deviceInfo = response.Content.ReadAsStringAsync().Result;
-                return deviceInfo;
+                return response.Content.ReadAsStringAsync().Result;
             }
         }
 
         //--------------------------------------------------
-        // btmTest_Click
+        // btnTest_Click
         //--------------------------------------------------
-        private async void btmTest_Click(object sender, EventArgs e)
+        private async void btnTest_Click(object sender, EventArgs e)
         {
             // Every failure, including the IP check, ping and HTTP errors, ends up as the
             // exception message in labelPingStatus.
@@ -109,7 +108,7 @@ namespace ObnoVex
                         throw new Exception(Resources.msgPingTestFailed);
                     }
                 }
-                var deviceInfo = await tsk("http://" + ipAdd + "/json/deviceinfo");
+                var deviceInfo = await GetBodyAsync("http://" + ipAdd + "/json/deviceinfo");
                 var info = DeviceInfo.JsonToDeviceInfo(deviceInfo);
                 if (info == null)
                 {
@@ -323,12 +322,12 @@ namespace ObnoVex
             if (radioUSB.Checked)
             {
                 // The USB timer polls only while USB is selected.
-                tmUsbFounder.Enabled = true;
+                tmUsbFinder.Enabled = true;
                 labelUSBStatus.Enabled = true;
             }
             else
             {
-                tmUsbFounder.Enabled = false;
+                tmUsbFinder.Enabled = false;
                 // Clearing the label makes the first tick after reselecting USB see a change,
                 // which triggers a refresh.
                 labelUSBStatus.Text = "";
@@ -386,9 +385,9 @@ namespace ObnoVex
         }
 
         //--------------------------------------------------
-        // tmUsbFounder_Tick
+        // tmUsbFinder_Tick
         //--------------------------------------------------
-        private void tmUsbFounder_Tick(object sender, EventArgs e)
+        private void tmUsbFinder_Tick(object sender, EventArgs e)
         {
             // Runs every 500 ms, as set by the timer interval.
             var usbName = FormSetting.FindUsbDevice();

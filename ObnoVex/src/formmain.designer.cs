@@ -48,7 +48,7 @@ namespace ObnoVex
             this.radioUSB = new System.Windows.Forms.RadioButton();
             this.btnApply = new System.Windows.Forms.Button();
             this.btnCancel = new System.Windows.Forms.Button();
-            this.tmUsbFounder = new System.Windows.Forms.Timer(this.components);
+            this.tmUsbFinder = new System.Windows.Forms.Timer(this.components);
             this.gpOPOSSetting.SuspendLayout();
             this.gpPrinterSetting.SuspendLayout();
             this.gpConnectionMethod.SuspendLayout();
@@ -187,7 +187,7 @@ namespace ObnoVex
             this.btnTest.TabIndex = 4;
             this.btnTest.Text = "&Test";
             this.btnTest.UseVisualStyleBackColor = true;
-            this.btnTest.Click += new System.EventHandler(this.btmTest_Click);
+            this.btnTest.Click += new System.EventHandler(this.btnTest_Click);
             // 
             // textIPAddress
             // 
@@ -240,10 +240,10 @@ namespace ObnoVex
             this.btnCancel.UseVisualStyleBackColor = true;
             this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             // 
-            // tmUsbFounder
+            // tmUsbFinder
             // 
-            this.tmUsbFounder.Interval = 500;
-            this.tmUsbFounder.Tick += new System.EventHandler(this.tmUsbFounder_Tick);
+            this.tmUsbFinder.Interval = 500;
+            this.tmUsbFinder.Tick += new System.EventHandler(this.tmUsbFinder_Tick);
             // 
             // FormMain
             // 
@@ -291,6 +291,6 @@ namespace ObnoVex
         private System.Windows.Forms.Button btnApply;
         private System.Windows.Forms.Button btnCancel;
         private System.Windows.Forms.Label labelUSBStatus;
-        private System.Windows.Forms.Timer tmUsbFounder;
+        private System.Windows.Forms.Timer tmUsbFinder;
     }
 }
