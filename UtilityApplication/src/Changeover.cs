@@ -24,7 +24,7 @@ namespace UtilityApplication {
         public void Execute() {
             // Length of a two-column array counts every cell, so halving it gives the number of
             // pairs.
-            for (int i = 0, lengh = cmds.Length / 2; i < lengh; i++) {
+            for (int i = 0, length = cmds.Length / 2; i < length; i++) {
                 // Pairs that are not both buttons are skipped without error.
                 if (cmds[i, 0] is Button && cmds[i, 1] is Button) {
                     Button buttonA = (Button)cmds[i, 0];

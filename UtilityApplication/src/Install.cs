@@ -36,8 +36,7 @@ namespace UtilityApplication {
                     if (File.Exists(ini[2])) {
                         // レジストリからCmd読み出し、差分を見る
                         // 差分があれば上書き、なければバックアップファイル削除、関数終了
-                        bool notEquals = regUtil.equalRegIni();
-                        if (notEquals) {
+                        if (regUtil.notEqualRegIni()) {
                             if (File.Exists(Constants.zipFilePath + Constants.defaultZipFileName) == true) {
                                 File.Delete(Constants.zipFilePath + Constants.defaultZipFileName);
                             }

@@ -206,7 +206,7 @@ namespace UtilityApplication
             // high. For example, 576x200 at 1bpp passes, while 600x200 at 1bpp, or 576x200 at
             // 24bpp, is rejected.
             if ((bitmap.PixelFormat == System.Drawing.Imaging.PixelFormat.Format1bppIndexed) &&
-                bitmap.Width <= 576 && bitmap.Height <= 10000)
+                bitmap.Width <= Constants.logoWidthMax && bitmap.Height <= Constants.logoHeightMax)
             {
                 result = true;
             }
@@ -488,7 +488,7 @@ namespace UtilityApplication
         {
             // The capacity is the size of the buffer the native call can fill. The same builder is
             // reused and only its length is reset before each read.
-            StringBuilder sb = new StringBuilder(1024);
+            StringBuilder sb = new StringBuilder(Constants.regCmdMaxSize);
 
             sb.Length = 0;
             // This subkey and the value names StartDocCmd, EndDocCmd, StartPageCmd and EndPageCmd
@@ -652,12 +652,12 @@ namespace UtilityApplication
 
             // All four values are saved before any result is checked, so one failure does not stop
             // the remaining commands from being written.
-            bool bPortDoc = SaveDirectCommand(checkBoxStartDoc.Checked, "StartDocCmd", textBoxStartDoc.Text);
+            bool bPortStartDoc = SaveDirectCommand(checkBoxStartDoc.Checked, "StartDocCmd", textBoxStartDoc.Text);
             bool bPortEndDoc = SaveDirectCommand(checkBoxEndDoc.Checked, "EndDocCmd", textBoxEndDoc.Text);
             bool bPortStartPage = SaveDirectCommand(checkBoxStartPage.Checked, "StartPageCmd", textBoxStartPage.Text);
             bool bPortEndPage = SaveDirectCommand(checkBoxEndPage.Checked, "EndPageCmd", textBoxEndPage.Text);
 
-            if (bPortDoc && bPortEndDoc && bPortStartPage && bPortEndPage)
+            if (bPortStartDoc && bPortEndDoc && bPortStartPage && bPortEndPage)
             {
                 // Apply is disabled only when every save succeeded. After any failure it stays
                 // enabled, so the same values can be applied again.

@@ -66,7 +66,7 @@ namespace UtilityApplication {
         /// <summary>
         /// True when any direct command now differs from what the registry held when this was made.
         /// </summary>
-        public bool equalRegIni() {
+        public bool notEqualRegIni() {
             return !ReadCmds().SequenceEqual(regCmds);
         }
     }
