@@ -410,7 +410,7 @@ namespace ObnoVex
         }
 
         //--------------------------------------------------
-        // OnApply
+        // btnApply_Click
         //--------------------------------------------------
         private void btnApply_Click(object sender, EventArgs e)
         {
@@ -428,7 +428,7 @@ namespace ObnoVex
         }
 
         //--------------------------------------------------
-        // OnCancel
+        // btnCancel_Click
         //--------------------------------------------------
         private void btnCancel_Click(object sender, EventArgs e)
         {
